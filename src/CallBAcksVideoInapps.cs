@@ -84,7 +84,8 @@ public class CallBAcksVideoInapps : MonoBehaviour
                 {
                     PlayerPrefs.SetInt("Car" + (i + 1), 1);
                 }
-                GameManager.ins.checkunlockallbtn();
+                if (GameManager.ins)
+                    GameManager.ins.checkunlockallbtn();
                 Menu.unlockfromlc = false;
             }
             else

@@ -316,16 +316,16 @@ public class GameManager : MonoBehaviour
 			playersstandingtext.text=PlayerPrefs.GetString("PlayerName")+" Finished: "+(totalcars+1).ToString();
 			Debug.LogError("Player Standing:"+ (totalcars+1).ToString());
 			Zenritro_GPGManager.submitScoreToLeaderBoard(PlayerPrefs.GetInt("TotalCoins",totcoins+reward));
-			// Only the top three places unlock the next level, and only when this is the highest
-			// unlocked level.
+			// Only the top three places unlock the next level, under the key that level selection
+			// reads.
 			if(totalcars+1<=3)
 			{				
 				winimg.sprite=won;
 				GetComponent<AudioSource>().clip=completesound;
 				GetComponent<AudioSource>().Play();
-				if(PlayerPrefs.GetInt("LevelsUnlocked")==LevelSelection.levelselected)
+				if(PlayerPrefs.GetInt("LevelsUnlocked"+LevelSelection.levelselected)==1)
 				{
-				PlayerPrefs.SetInt("LevelsUnlocked",LevelSelection.levelselected+1);
+				PlayerPrefs.SetInt("LevelsUnlocked"+(LevelSelection.levelselected+1),1);
 				}
 			}
 			else

@@ -19,7 +19,7 @@ public class Menu : MonoBehaviour
 	public static bool unlockfromlc;
 	public static bool unlocklvlfromgift;
 	public static int currentlvl;
-	public static string firstvisit;
+	public static string firstvisit="firstvisit";
 	void Start()
 	{	
 	doublepoints=false;

@@ -115,18 +115,21 @@ public class TargetController : MonoBehaviour
             return;
         }
         CheckTargets();
+        // A car left alone has been given the player's car by CheckTargets.
+        if (AIparent.transform.childCount <= 1)
+        {
+            return;
+        }
 
         if (!GetComponent<RCC_AICarController>().enabled)
         {
             GetComponent<RCC_AICarController>().enabled = true;
         }
+        // One distance for each slot of targets, the car's own slot (the player's car) included.
         for (int i = 0; i < AIparent.transform.childCount; i++)
         {
-            if (AIparent.transform.GetChild(i) != transform)
-            {
-                dist = Vector3.Distance(transform.position, AIparent.transform.GetChild(i).transform.position);
-                alldist.Add(dist);
-            }
+            dist = Vector3.Distance(transform.position, targets[i].transform.position);
+            alldist.Add(dist);
         }
         GameObject temp = GameObject.FindGameObjectWithTag("MainPlayer");
         if (temp != null)

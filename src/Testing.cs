@@ -17,8 +17,8 @@ public class Testing : MonoBehaviour {
 
     void FrontTimer()
     {
-        // Counts seconds once a second and stops the timer as soon as the count reaches 2.
-        if (++fronttime >= 2)
+        // Counts seconds once a second and stops the timer as soon as the count reaches 5.
+        if (++fronttime >= 5)
         {
             CancelInvoke("FrontTimer");
         }

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 
 public class Zenritro_Utils2018 : MonoBehaviour
 {
-    public static string[] localNotifList;
+    public static string[] localNotifList = { "Your derby car is waiting for you in ", "Free coins are waiting for you in ", "Come back and smash more cars in " };
 
     // Use this for initialization
     void Start()

@@ -1,0 +1,7 @@
+public enum AdsPageType
+{
+    menu,
+    ingame,
+    lc,
+    upgradeOrLevelSelection
+}

@@ -1,0 +1,5 @@
+public enum GTARewardType
+{
+    videoRewardCoins,
+    videoRewardCoinsDouble
+}

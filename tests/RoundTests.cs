@@ -5,22 +5,10 @@ using Xunit;
 
 public class RoundTests : GameTest
 {
-	/// <summary>Plays arena 1 from level selection; the arena's time is then about 0.1 s.</summary>
-	protected void StartRound(float seconds = 0)
-	{
-		PlayerPrefs.SetString("PlayerName", "Bob");
-		Play("load LevelSelection", "click LevelSelection.ButtonActions Next", "wait 0.6", "wait " + seconds);
-	}
-
-	protected static RCC_CarControllerV3[] AICars() =>
-		GameObject.Find("AI").transform.Cast<Transform>().Select(t => t.GetComponent<RCC_CarControllerV3>()).ToArray();
-
-	protected static RCC_CarControllerV3 Player() => GameObject.FindGameObjectWithTag("MainPlayer").GetComponent<RCC_CarControllerV3>();
-
 	[Fact]
 	public void ARoundStartsWithSixNamedCarsACountdownAndTheTimer()
 	{
-		StartRound(1);
+		StartRound("1");
 		Assert.Equal(new[] { 65, 75, 60, 80, 85, 70 }, AICars().Select(c => c.requiredhits));
 		Assert.Equal(55, Player().requiredhits);
 		Assert.True(GameObject.Find("Help"));
@@ -40,7 +28,7 @@ public class RoundTests : GameTest
 	[Fact]
 	public void TheHelpShowsOnlyOnTheFirstVisitOfArenaOne()
 	{
-		StartRound(1);
+		StartRound("1");
 		Play("click GameManager.PauseActions Retry", "wait 0.6", "wait 1");
 		Assert.Equal("Level 1", Engine.scene);
 		Assert.False(GameObject.Find("Help"));
@@ -50,7 +38,7 @@ public class RoundTests : GameTest
 	[Fact]
 	public void HitsLowerTheHealthAndACarAtItsRequiredHitsIsOut()
 	{
-		StartRound(10);
+		StartRound("10");
 		string ai = AICars()[0].name, other = AICars()[1].name;
 		Play("collide " + ai + " " + Player().name + " 20", "wait 1.1");
 		Assert.Equal(1 - 20f / 55, Find<Image>("Health").fillAmount, 4);
@@ -63,7 +51,7 @@ public class RoundTests : GameTest
 	[Fact]
 	public void EveryAICarOutFinishesFirstPaysAndOpensTheNextArena()
 	{
-		StartRound(10);
+		StartRound("10");
 		RCC_CarControllerV3[] cars = AICars();
 		foreach (RCC_CarControllerV3 car in cars) car.hits = car.requiredhits - 1;
 		string said = Play("collide " + cars[0].name + " " + cars[1].name, "collide " + cars[2].name + " " + cars[3].name, "collide " + cars[4].name + " " + cars[5].name, "wait 1");
@@ -83,7 +71,7 @@ public class RoundTests : GameTest
 	[Fact]
 	public void TheTimeRunningOutOrThePlayerOutEndsTheRoundLast()
 	{
-		StartRound(10);
+		StartRound("10");
 		Play("wait 185");
 		GameManager gm = GameManager.ins;
 		Assert.Equal("Bob Finished: 7", Find<Text>("Standing").text);
@@ -93,7 +81,7 @@ public class RoundTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("LevelsUnlocked2"));
 		Assert.Equal(AICars()[5].name, Find<Text>("Place1").text);
 
-		StartRound(10);
+		StartRound("10");
 		Player().hits = Player().requiredhits - 1;
 		Play("collide " + Player().name + " " + AICars()[0].name, "wait 1");
 		Assert.Equal("Bob Finished: 7", Find<Text>("Standing").text);
@@ -103,7 +91,7 @@ public class RoundTests : GameTest
 	[Fact]
 	public void PauseAndTheEndButtonsLead()
 	{
-		StartRound(10);
+		StartRound("10");
 		Play("click GameManager.Pause");
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(GameObject.Find("PausePage"));
@@ -113,7 +101,7 @@ public class RoundTests : GameTest
 		Play("click GameManager.Pause", "click GameManager.PauseActions Home", "wait 1");
 		Assert.Equal("Menu", Engine.scene);
 
-		StartRound(10);
+		StartRound("10");
 		Play("wait 185");
 		Assert.Contains("OpenURL: market://", Play("click GameManager.CompleteActions Moregames"));
 		Assert.Contains("purchaseFailed=", Play("click GameManager.unlockallcars"));
@@ -125,7 +113,7 @@ public class RoundTests : GameTest
 		Assert.Equal("Level 1", Engine.scene);
 		Play("wait 185", "click GameManager.CompleteActions Next", "wait 1");
 		Assert.Equal("Upgrade", Engine.scene);
-		StartRound(185);
+		StartRound("185");
 		Play("click GameManager.CompleteActions Home", "wait 1");
 		Assert.Equal("Menu", Engine.scene);
 	}

@@ -3,6 +3,7 @@
 using UnityEngine;
 
 Scenes.NewGame();
+Engine.Frame();
 string line;
 while (!Engine.quit && (line = Console.ReadLine()) != null)
 {

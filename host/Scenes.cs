@@ -32,7 +32,6 @@ public static class Scenes
 		Engine.resources["damage"] = Engine.Asset(damage);
 		Engine.AwakeAll();
 		Engine.Load("Menu");
-		Engine.Frame();
 	}
 
 	static void Build(string scene)

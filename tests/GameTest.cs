@@ -12,6 +12,7 @@ public abstract class GameTest
 	{
 		Console.SetOut(output);
 		Scenes.NewGame();
+		Engine.Frame();
 	}
 
 	protected string Play(params string[] lines)

@@ -15,6 +15,8 @@ public abstract class GameTest
 		Engine.Frame();
 	}
 
+	protected string Printed => output.ToString();
+
 	protected string Play(params string[] lines)
 	{
 		int from = output.GetStringBuilder().Length;

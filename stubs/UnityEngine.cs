@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) => Alive(a) ? ReferenceEquals(a, b) : !Alive(b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => Alive(o);
-		public override bool Equals(object o) => o is Object b && this == b;
-		public override int GetHashCode() => base.GetHashCode();
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
@@ -161,8 +159,7 @@ namespace UnityEngine
 
 	public struct Vector2
 	{
-		public float x, y;
-		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		public Vector2(float x, float y) { }
 	}
 
 	public struct Quaternion
@@ -172,8 +169,7 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(float x, float y, float width, float height) { }
 	}
 
 	public class Texture2D : Object

@@ -18,7 +18,7 @@ public class StoreTests : GameTest
 		Assert.Equal("Arena 2", Find<Image>("ArenaPicture").sprite.name);
 		Assert.Equal("Locked", Find<Text>("Locked").text);
 		Assert.Equal("$6000", Find<Text>("Price").text);
-		Play("click LevelSelection.Right", "click LevelSelection.Right", "click LevelSelection.Right", "click LevelSelection.Right", "click LevelSelection.Right");
+		for (int i = 0; i < 5; i++) Play("click LevelSelection.Right");
 		Assert.Equal("Derby Arena #6", Find<Text>("Arena").text);
 		for (int i = 0; i < 6; i++) Play("click LevelSelection.Left");
 		Assert.Equal("Derby Arena #1", Find<Text>("Arena").text);

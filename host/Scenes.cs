@@ -94,10 +94,8 @@ public static class Scenes
 		gm.failsound = new AudioClip { name = "fail" };
 		gm.totalcars = 6;
 		gm.AIparent = Obj("AI");
-		gm.aipoints = spawns.Select((p, i) => Obj("Spawn" + (i + 1))).ToArray();
-		for (int i = 0; i < spawns.Length; i++) gm.aipoints[i].transform.position = spawns[i];
-		gm.playerpos = Obj("PlayerSpawn");
-		gm.playerpos.transform.position = new Vector3(0, 0, -40);
+		gm.aipoints = spawns.Select((p, i) => Spawn("Spawn" + (i + 1), p)).ToArray();
+		gm.playerpos = Spawn("PlayerSpawn", new Vector3(0, 0, -40));
 		gm.aicars = Cars("AICar", false);
 		gm.players = Cars("PlayerCar", true);
 		Transform ui = Obj("Canvas").transform;
@@ -126,6 +124,13 @@ public static class Scenes
 		gm.rankingsholder = Obj("Rankings", end);
 		for (int i = 1; i <= 6; i++) Label("Place" + i, "", Obj("Row" + i, gm.rankingsholder.transform).transform);
 		gm.unlockallbtn = Button("UnlockAllCars", end).gameObject;
+	}
+
+	static GameObject Spawn(string name, Vector3 position)
+	{
+		GameObject point = Obj(name);
+		point.transform.position = position;
+		return point;
 	}
 
 	static GameObject[] Cars(string name, bool player)

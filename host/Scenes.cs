@@ -122,7 +122,7 @@ public static class Scenes
 		gm.rewardtext = Label("Reward", "", end).gameObject;
 		gm.totrewardtext = Label("TotalReward", "", end);
 		gm.rankingsholder = Obj("Rankings", end);
-		for (int i = 1; i <= 6; i++) Label("Place" + i, "", Obj("Row" + i, gm.rankingsholder.transform).transform);
+		for (int i = 1; i <= 7; i++) Label("Place" + i, "", Obj("Row" + i, gm.rankingsholder.transform).transform);
 		gm.unlockallbtn = Button("UnlockAllCars", end).gameObject;
 	}
 

@@ -237,7 +237,8 @@ public class ExitNewUI : MonoBehaviour
         if (ww.error == null)
         {
 
-            allExitImagesAndlinks.Add(new exitImageDetails(Sprite.Create(ww.texture, new Rect(0, 0, ww.texture.width, ww.texture.height), new Vector2(0, 0)), linkto));
+            Texture2D texture = ww.texture;
+            allExitImagesAndlinks.Add(new exitImageDetails(Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0)), linkto));
 
             Debug.Log("all Images in exitimages="+allExitImagesAndlinks.Count+" linkto="+linkto);
 

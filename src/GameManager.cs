@@ -369,6 +369,11 @@ public class GameManager : MonoBehaviour
 		}
 		if(n3.Count<6)
 		{		
+			// A player still in the round finishes behind the computer cars still in it.
+			if(!n3.Contains("YOU"))
+			{
+				n3.Add(PlayerPrefs.GetString("PlayerName"));
+			}
 			foreach(Transform t in AIparent.transform)
 			{
 				n3.Add(t.gameObject.name);
@@ -385,8 +390,8 @@ public class GameManager : MonoBehaviour
 	public void Updatescore()
 	{
 		// Doubles the round reward and adds the extra amount to the saved coins.
-		reward=reward*2;
 		PlayerPrefs.SetInt("TotalCoins",PlayerPrefs.GetInt("TotalCoins")+reward);
+		reward=reward*2;
 		totalcoinstext.transform.GetChild(0).GetComponent<Text>().text=PlayerPrefs.GetInt("TotalCoins").ToString();
 		Menu.doublepoints=false;
 	}

@@ -29,10 +29,11 @@ public class TargetController : MonoBehaviour
         {
             return;
         }
-        // A car whose chase target is itself has no real target, so a new one is chosen.
+        // A car whose chase target is itself has no real target, so it is cleared and a new one is
+        // chosen.
         if (GetComponent<RCC_AICarController>().targetChase == transform)
         {
-
+            GetComponent<RCC_AICarController>().targetChase = null;
             ChangeTarget();
 
         }
@@ -135,9 +136,8 @@ public class TargetController : MonoBehaviour
         if (temp != null)
         {
             dist = Vector3.Distance(transform.position, temp.transform.position);
+            alldist.Add(dist);
         }
-
-        alldist.Add(dist);
 
         for (int i = 0; i < alldist.Count; i++)
         {
@@ -157,9 +157,9 @@ public class TargetController : MonoBehaviour
         for (int i = 0; i < 4; i++)
 
         {
-            // The third child of "AI" always chases the player's car, whatever the nearest-target
-            // choice was.
-            if (AIparent.transform.childCount >= 3)
+            // While there is a player's car, the third child of "AI" always chases it, whatever the
+            // nearest-target choice was.
+            if (AIparent.transform.childCount >= 3 && temp != null)
             {
                 AIparent.transform.GetChild(2).gameObject.GetComponent<RCC_AICarController>().targetChase = GameObject.FindGameObjectWithTag("MainPlayer").transform;
             }

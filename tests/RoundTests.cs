@@ -80,12 +80,17 @@ public class RoundTests : GameTest
 		Assert.Equal(gm.failsound, gm.GetComponent<AudioSource>().clip);
 		Assert.Equal(0, PlayerPrefs.GetInt("LevelsUnlocked2"));
 		Assert.Equal(AICars()[5].name, Find<Text>("Place1").text);
+		Assert.Equal("Bob", Find<Text>("Place7").text);
+		int paid = PlayerPrefs.GetInt("TotalCoins") - 500;
+		Menu.doublepoints = true;
+		Play("click Zenritro_UnityAdsManager.ShowUnityRewardedAd");
+		Assert.Equal(500 + 2 * paid, PlayerPrefs.GetInt("TotalCoins"));
 
 		StartRound("10");
 		Player().hits = Player().requiredhits - 1;
 		Play("collide " + Player().name + " " + AICars()[0].name, "wait 1");
 		Assert.Equal("Bob Finished: 7", Find<Text>("Standing").text);
-		Assert.Equal("YOU", GameManager.ins.n3.Last());
+		Assert.Equal("YOU", Find<Text>("Place7").text);
 	}
 
 	[Fact]

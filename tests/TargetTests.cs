@@ -30,6 +30,10 @@ public class TargetTests : GameTest
 		player.position = new Vector3(1000, 0, 0);
 		Play("wait 3");
 		Assert.Same(player, Chase(cars[5]));
+
+		StartRound("2.5");
+		UnityEngine.Object.Destroy(Player().gameObject);
+		Assert.DoesNotContain("Exception", Play("wait 7"));
 	}
 
 	[Fact]

@@ -126,7 +126,7 @@ public class TargetController : MonoBehaviour
         {
             GetComponent<RCC_AICarController>().enabled = true;
         }
-        // One distance for each slot of targets, the car's own slot (the player's car) included.
+        // One distance for each slot of targets, the car's own slot (the player's car, if any) included.
         for (int i = 0; i < AIparent.transform.childCount; i++)
         {
             dist = Vector3.Distance(transform.position, targets[i].transform.position);

@@ -81,12 +81,12 @@ public class GameManager : MonoBehaviour
 		{
 			// levelselected is 1-based, hence the minus one; at this point aicars is the prefab
 			// array set in the inspector, before Start replaces it with the spawned cars.
-			GameObject aicar =Instantiate(aicars[aicarsindex[LevelSelection.levelselected-1,i]-1],aipoints[i].transform.position,aipoints[i].transform.rotation)as GameObject;
+			GameObject aicar =Instantiate(aicars[aicarsindex[LevelSelection.levelselected-1,i]-1],aipoints[i].transform.position,aipoints[i].transform.rotation);
 			aicar.transform.parent=AIparent.transform;
 			// Stronger car indices take more hits: index 8 gives 25+40 = 65 required hits.
 			aicar.GetComponent<RCC_CarControllerV3>().requiredhits=25+5*aicarsindex[LevelSelection.levelselected-1,i];
 		}
-		GameObject aicar2 =Instantiate(players[CarSelection.carselected-1],playerpos.transform.position,Quaternion.identity)as GameObject;
+		Instantiate(players[CarSelection.carselected-1],playerpos.transform.position,Quaternion.identity);
 		mainplayer=GameObject.FindGameObjectWithTag("MainPlayer");
 		// Player durability grows with the chosen car: car 2 gives 25+60 = 85 hits.
 		mainplayer.GetComponent<RCC_CarControllerV3>().requiredhits=25+30*(CarSelection.carselected);
@@ -160,18 +160,18 @@ public class GameManager : MonoBehaviour
 				print("reached");
 				break;
 			}
-			int sbsf=UnityEngine.Random.Range(0,names.Length);
+			int nameindex=UnityEngine.Random.Range(0,names.Length);
 			if(n2==null)
 			{
-				n2.Add(names[sbsf]);
+				n2.Add(names[nameindex]);
 			}
-			else if(n2.Contains(names[sbsf]))
+			else if(n2.Contains(names[nameindex]))
 			{
 				CheckRequiredNames();
 			}
 			else
 			{
-				n2.Add(names[sbsf]);
+				n2.Add(names[nameindex]);
 			}
 		}
 	}

@@ -66,7 +66,7 @@ public class TargetController : MonoBehaviour
                     // itself.
                     if (AIparent.transform.GetChild(i) == transform)
                     {
-                        targets[i] = GameObject.FindGameObjectWithTag("MainPlayer"); ;
+                        targets[i] = GameObject.FindGameObjectWithTag("MainPlayer");
                     }
 
                 }
@@ -132,10 +132,10 @@ public class TargetController : MonoBehaviour
             dist = Vector3.Distance(transform.position, targets[i].transform.position);
             alldist.Add(dist);
         }
-        GameObject temp = GameObject.FindGameObjectWithTag("MainPlayer");
-        if (temp != null)
+        GameObject player = GameObject.FindGameObjectWithTag("MainPlayer");
+        if (player != null)
         {
-            dist = Vector3.Distance(transform.position, temp.transform.position);
+            dist = Vector3.Distance(transform.position, player.transform.position);
             alldist.Add(dist);
         }
 
@@ -159,7 +159,7 @@ public class TargetController : MonoBehaviour
         {
             // While there is a player's car, the third child of "AI" always chases it, whatever the
             // nearest-target choice was.
-            if (AIparent.transform.childCount >= 3 && temp != null)
+            if (AIparent.transform.childCount >= 3 && player != null)
             {
                 AIparent.transform.GetChild(2).gameObject.GetComponent<RCC_AICarController>().targetChase = GameObject.FindGameObjectWithTag("MainPlayer").transform;
             }

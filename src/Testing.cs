@@ -49,19 +49,19 @@ public class Testing : MonoBehaviour {
         fronttime = 0;
         GameObject obj = Resources.Load("damage") as GameObject;
         // The marker is parented to this car so it moves with it.
-        GameObject temp = Instantiate(obj, transform.position, transform.rotation);
-        temp.transform.parent = transform;
+        GameObject marker = Instantiate(obj, transform.position, transform.rotation);
+        marker.transform.parent = transform;
         // A front hit shows the plus marker, any other hit shows the minus marker.
         if (fronthit)
         {
-            temp.GetComponent<Damage>().ShowPlus();
+            marker.GetComponent<Damage>().ShowPlus();
             print("hit front");
             fronthit = false;
             InvokeRepeating("FrontTimer", 1, 1);
         }
         else
         {
-            temp.GetComponent<Damage>().ShowMinus();
+            marker.GetComponent<Damage>().ShowMinus();
             print("hit side");
             InvokeRepeating("FrontTimer", 1, 1);
         }

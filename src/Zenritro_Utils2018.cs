@@ -61,15 +61,14 @@ public class Zenritro_Utils2018 : MonoBehaviour
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.example.passmsg.MainActivity");
 
-        jc.CallStatic("createLocalNotification", message, Titlee, (long)timeInMSecs);
+        jc.CallStatic("createLocalNotification", message, Titlee, timeInMSecs);
     }
 
 
     public static void StartLocalNotifications()
     {
-        string localNotifValues = "";
         AndroidJavaClass jc = new AndroidJavaClass("com.example.passmsg.MainActivity");
-        localNotifValues = jc.CallStatic<string>("getLocalNotifValues");
+        string localNotifValues = jc.CallStatic<string>("getLocalNotifValues");
 
         // get coins from local notify.
 
@@ -91,9 +90,9 @@ public class Zenritro_Utils2018 : MonoBehaviour
 
         jc.CallStatic("CancleAllLocalNotifs");
 
-        createLocalNotif(localNotifList[UnityEngine.Random.Range(0, 3)] + gameName, gameName, 86400000);
-        createLocalNotif(localNotifList[UnityEngine.Random.Range(0, 3)] + gameName, gameName, 172800000);
-        createLocalNotif(localNotifList[UnityEngine.Random.Range(0, 3)] + gameName, gameName, 259200000);
+        createLocalNotif(localNotifList[UnityEngine.Random.Range(0, localNotifList.Length)] + gameName, gameName, 86400000);
+        createLocalNotif(localNotifList[UnityEngine.Random.Range(0, localNotifList.Length)] + gameName, gameName, 172800000);
+        createLocalNotif(localNotifList[UnityEngine.Random.Range(0, localNotifList.Length)] + gameName, gameName, 259200000);
     }
 
     

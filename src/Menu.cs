@@ -28,7 +28,7 @@ public class Menu : MonoBehaviour
 		namepanel.SetActive(false);
 		Invoke("Check",1);
 		playername=PlayerPrefs.GetString("PlayerName");
-		nametext.text=playername.ToString();
+		nametext.text=playername;
 		// Gives 500 starting coins whenever the saved total is zero, including after spending it
 		// all.
 		if(PlayerPrefs.GetInt("TotalCoins")==0){
@@ -60,17 +60,17 @@ public class Menu : MonoBehaviour
 		}
 		else
 		{
-			Next2();
+			OpenUpgrade();
 		}
 	}
-	void Next1()
+	void OpenSettings()
 	{
 		SceneManager.LoadScene("SettingsPage");
 	}
 	public void SettingsPage()
 	{
 		PlayButtonSound();
-		Invoke("Next1",0.5f);
+		Invoke("OpenSettings",0.5f);
 	}
 	void PlayButtonSound()
 	{
@@ -84,10 +84,10 @@ public class Menu : MonoBehaviour
 		{
 			PlayerPrefs.SetString("PlayerName",nametext.text);
 			PlayButtonSound();
-			Invoke("Next2",0.5f);
+			Invoke("OpenUpgrade",0.5f);
 		}
 	}
-	void Next2()
+	void OpenUpgrade()
 	{
 		SceneManager.LoadScene("Upgrade");
 	}

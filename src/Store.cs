@@ -25,29 +25,29 @@ public class Store : MonoBehaviour {
 	void Update () {
 		checkbuttonactive();
 	}
-	public void StoreActions(int n1)
+	public void StoreActions(int item)
 	{
 		PlayButtonSound();
-		if(n1==0)
+		if(item==0)
 		{
 			Zenritro_IABManager.mee.BUY(0);
 		}
-		if(n1==1)
+		if(item==1)
 		{
 			// These flags tell the purchase result which screen started the buy.
 			Menu.unlocklvlfromgift=true;
 			Zenritro_IABManager.mee.BUY(1);
 		}
-		if(n1==2)
+		if(item==2)
 		{
 			Menu.unlockfromlc=true;
 			Zenritro_IABManager.mee.BUY(2);
 		}
-		if(n1==3)
+		if(item==3)
 		{
 			Zenritro_IABManager.mee.BUY(3);
 		}
-		print("buy"+n1);
+		print("buy"+item);
 	}
 	public void ButtonActions(string name1)
 	{
